@@ -1,0 +1,22 @@
+using System;
+
+namespace LoginMain
+{
+    public static class GlobalConfig
+    {
+        public const string Version = "1.0.11";
+        public const string LoginConfigFileName = "game_number.2dqn";
+        public const string MergeFlagFileName = "global_config.2dqn";
+        public const string UrlWindowFlagFileName = "global_url_config.2dqn";
+
+        public const string DefaultShortCutName = "示例游戏";
+        public const string ShortCutConfigUrl = "http://launcher.example/shortcut.txt";
+
+        public static string LoginMainConfigFileName = "login_config.2dqn";
+
+        public static bool MergeVersion = false;
+        public static bool ShowUrlForm = true;
+        public static string ShortCutName = GlobalConfig.DefaultShortCutName;
+        public static string ShortCutUrl = "http://www.portal.example";
+    }
+}
