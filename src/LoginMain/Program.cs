@@ -44,8 +44,8 @@ namespace LoginMain
 
         const string PackFlag = "Pack";
         const int EVENT_ALL_ACCESS = 0x1F0003;
-        static string MainUrl = "";
-        static string GameName = "";
+        internal static string MainUrl = "";
+        internal static string GameName = "";
 
         /// <summary>
         /// 应用程序的主入口点。
@@ -100,6 +100,8 @@ namespace LoginMain
                 {
                     int index = StartParams.StartGameIndex;
                     GetMainUrl(out string gameName, out string mainUrl);
+                    GameName = gameName;
+                    MainUrl = mainUrl;
 
                     // The key joins game name, address and index, so one copy may run for each
                     // game, address and index.
@@ -146,6 +148,8 @@ namespace LoginMain
                 Console.WriteLine(e);
             }
             
+
+            GlobalConfig.MergeVersion = File.Exists(GlobalConfig.MergeFlagFileName);
 
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);

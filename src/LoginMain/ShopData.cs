@@ -1,4 +1,3 @@
-using LoginSdk;
 using System;
 using System.Collections.Generic;
 

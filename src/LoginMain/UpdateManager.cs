@@ -13,16 +13,6 @@ using LitJson;
 
 namespace LoginMain
 {
-    // 更新事件
-    public delegate void UpdateEvent();
-    // 更新结束事件
-    public delegate void UpdateFinishEvent(FinishState finishState);
-    // 更新失败事件
-    public delegate void UpdateErrorEvent(string msg);
-    // 进度
-    public delegate void UpdateProgress(int curCount, int totalCount, long byteCount, long totalByteCount);
-    // 下载速度
-    public delegate void UpdateSpeed(long speed);
     public class UpdateManager
     {
         const string UpdateUrl = "";

@@ -573,4 +573,23 @@ namespace SkinEditor
             return new Size(width, height);
         }
     }
+
+    public class SkinComponentLocation
+    {
+        public int x;
+        public int y;
+        /// <summary>
+        /// Parameterless constructor used by LitJSON when reading the config.
+        /// </summary>
+        public SkinComponentLocation()
+        {
+            
+        }
+
+        public SkinComponentLocation(int x,int y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+    }
 }

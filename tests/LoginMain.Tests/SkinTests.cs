@@ -1,0 +1,63 @@
+using System.Drawing;
+using System.IO;
+using SkinEditor;
+using Xunit;
+
+namespace LoginMain.Tests
+{
+    public class SkinTests
+    {
+        [Fact]
+        public void WindowTakesLayoutColoursAndImagesFromTheSkinInFrontOfThe2dqn()
+        {
+            string folder = TestFiles.NewFolder();
+            TestFiles.SaveImage(Path.Combine(folder, "底图.jpg"), 700, 450, Color.Navy);
+            TestFiles.SaveImage(Path.Combine(folder, "启动_1.jpg"), 20, 10, Color.Green);
+            var skin = new SkinConfigManager();
+            skin.LoadImages(folder);
+            skin.UpdateLocation("buttonLogin", new Point(500, 300));
+            skin.UpdateSize("buttonLogin", new Size(180, 70));
+            skin.GetConfig().colorBgServer = new SkinColor(Color.FromArgb(1, 2, 3));
+            skin.GetConfig().colorFontStatu = new SkinColor(Color.FromArgb(4, 5, 6));
+            string file = Path.Combine(folder, "skin.2dqn");
+            TestFiles.WriteLauncherFile(file, skin, "皮肤游戏", "http://127.0.0.1:1/main.txt");
+            GlobalConfig.LoginMainConfigFileName = file;
+            SkinConfigManager.instance.Reset();
+
+            TestFiles.OnUiThread(() =>
+            {
+                using (var form = new MainForm())
+                {
+                    form.Show();
+                    Assert.Equal(new Point(500, 300), form.buttonLogin.Location);
+                    Assert.Equal(new Size(180, 70), form.buttonLogin.Size);
+                    Assert.Equal(new Size(700, 450), form.ClientSize);
+                    Assert.NotNull(form.BackgroundImage);
+                    Assert.Same(SkinConfigManager.instance.GetBitmap("启动_1"), form.buttonLogin.BackgroundImage);
+                    Assert.Equal(Color.FromArgb(1, 2, 3), form.treeViewServer.BackColor);
+                    Assert.Equal(Color.FromArgb(4, 5, 6), form.labelStatuNet.ForeColor);
+                }
+            });
+        }
+
+        [Fact]
+        public void WindowKeepsTheDesignersLookWhenThe2dqnHasNoSkin()
+        {
+            string file = Path.Combine(TestFiles.NewFolder(), "plain.2dqn");
+            TestFiles.WriteLauncherFile(file, null, "无皮肤", "http://127.0.0.1:1/main.txt");
+            GlobalConfig.LoginMainConfigFileName = file;
+            SkinConfigManager.instance.Reset();
+
+            TestFiles.OnUiThread(() =>
+            {
+                using (var form = new MainForm())
+                {
+                    Point designed = form.buttonLogin.Location;
+                    form.Show();
+                    Assert.True(form.Visible);
+                    Assert.Equal(designed, form.buttonLogin.Location);
+                }
+            });
+        }
+    }
+}
