@@ -231,9 +231,7 @@ namespace LoginMain
 
         public static void ClearProcessId()
         {
-            // The key here is built from MainUrl and GameName with no index, and in a different
-            // order from the key in Main.
-            string md5 = Md5Util.GetMD5HashWithString(Program.MainUrl + Program.GameName);
+            string md5 = Md5Util.GetMD5HashWithString(Program.GameName + Program.MainUrl + StartParams.StartGameIndex.ToString());
             var filePath = Path.Combine(Path.GetTempPath(), "process_" + md5);
 
             if (File.Exists(filePath))
