@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 
 namespace LoginMain
 {
@@ -18,5 +19,15 @@ namespace LoginMain
         public static bool ShowUrlForm = true;
         public static string ShortCutName = GlobalConfig.DefaultShortCutName;
         public static string ShortCutUrl = "http://www.portal.example";
+
+        public static string InitUrl = Setting("InitUrl", "https://init.sdk.example/game/init");
+
+        /// <summary>
+        /// An appSettings key of the same name in LoginMain.exe.config overrides the default.
+        /// </summary>
+        private static string Setting(string key, string defaultValue)
+        {
+            return ConfigurationManager.AppSettings[key] ?? defaultValue;
+        }
     }
 }

@@ -81,7 +81,6 @@ namespace LoginMain
             // buttonGame1
             // 
             this.buttonGame1.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(44)))), ((int)(((byte)(62)))), ((int)(((byte)(80)))));
-            this.buttonGame1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame1.FlatAppearance.BorderSize = 0;
             this.buttonGame1.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame1.ForeColor = System.Drawing.Color.White;
@@ -94,6 +93,8 @@ namespace LoginMain
             this.buttonGame1.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame1.Text = "";
             this.buttonGame1.UseVisualStyleBackColor = false;
+            this.buttonGame1.Visible = false;
+            this.buttonGame1.Click += new System.EventHandler(this.buttonGame_Click);
             this.buttonGame1.Location = new System.Drawing.Point(20, 60);
             this.buttonGame1.Name = "buttonGame1";
             this.buttonGame1.Size = new System.Drawing.Size(124, 30);
@@ -102,7 +103,6 @@ namespace LoginMain
             // buttonGame2
             // 
             this.buttonGame2.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(44)))), ((int)(((byte)(62)))), ((int)(((byte)(80)))));
-            this.buttonGame2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame2.FlatAppearance.BorderSize = 0;
             this.buttonGame2.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame2.ForeColor = System.Drawing.Color.White;
@@ -115,6 +115,8 @@ namespace LoginMain
             this.buttonGame2.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame2.Text = "";
             this.buttonGame2.UseVisualStyleBackColor = false;
+            this.buttonGame2.Visible = false;
+            this.buttonGame2.Click += new System.EventHandler(this.buttonGame_Click);
             this.buttonGame2.Location = new System.Drawing.Point(150, 60);
             this.buttonGame2.Name = "buttonGame2";
             this.buttonGame2.Size = new System.Drawing.Size(124, 30);
@@ -123,7 +125,6 @@ namespace LoginMain
             // buttonGame3
             // 
             this.buttonGame3.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(44)))), ((int)(((byte)(62)))), ((int)(((byte)(80)))));
-            this.buttonGame3.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame3.FlatAppearance.BorderSize = 0;
             this.buttonGame3.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame3.ForeColor = System.Drawing.Color.White;
@@ -136,6 +137,8 @@ namespace LoginMain
             this.buttonGame3.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame3.Text = "";
             this.buttonGame3.UseVisualStyleBackColor = false;
+            this.buttonGame3.Visible = false;
+            this.buttonGame3.Click += new System.EventHandler(this.buttonGame_Click);
             this.buttonGame3.Location = new System.Drawing.Point(280, 60);
             this.buttonGame3.Name = "buttonGame3";
             this.buttonGame3.Size = new System.Drawing.Size(124, 30);
@@ -144,7 +147,6 @@ namespace LoginMain
             // buttonGame4
             // 
             this.buttonGame4.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(44)))), ((int)(((byte)(62)))), ((int)(((byte)(80)))));
-            this.buttonGame4.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame4.FlatAppearance.BorderSize = 0;
             this.buttonGame4.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame4.ForeColor = System.Drawing.Color.White;
@@ -157,6 +159,8 @@ namespace LoginMain
             this.buttonGame4.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame4.Text = "";
             this.buttonGame4.UseVisualStyleBackColor = false;
+            this.buttonGame4.Visible = false;
+            this.buttonGame4.Click += new System.EventHandler(this.buttonGame_Click);
             this.buttonGame4.Location = new System.Drawing.Point(410, 60);
             this.buttonGame4.Name = "buttonGame4";
             this.buttonGame4.Size = new System.Drawing.Size(124, 30);
@@ -171,6 +175,8 @@ namespace LoginMain
             this.buttonFunc1.ForeColor = System.Drawing.Color.White;
             this.buttonFunc1.Text = "功能A";
             this.buttonFunc1.UseVisualStyleBackColor = false;
+            this.buttonFunc1.Visible = false;
+            this.buttonFunc1.Click += new System.EventHandler(this.buttonFunc_Click);
             this.buttonFunc1.Location = new System.Drawing.Point(340, 100);
             this.buttonFunc1.Name = "buttonFunc1";
             this.buttonFunc1.Size = new System.Drawing.Size(124, 36);
@@ -185,6 +191,8 @@ namespace LoginMain
             this.buttonFunc2.ForeColor = System.Drawing.Color.White;
             this.buttonFunc2.Text = "功能B";
             this.buttonFunc2.UseVisualStyleBackColor = false;
+            this.buttonFunc2.Visible = false;
+            this.buttonFunc2.Click += new System.EventHandler(this.buttonFunc_Click);
             this.buttonFunc2.Location = new System.Drawing.Point(340, 144);
             this.buttonFunc2.Name = "buttonFunc2";
             this.buttonFunc2.Size = new System.Drawing.Size(124, 36);
@@ -199,6 +207,8 @@ namespace LoginMain
             this.buttonFunc3.ForeColor = System.Drawing.Color.White;
             this.buttonFunc3.Text = "功能C";
             this.buttonFunc3.UseVisualStyleBackColor = false;
+            this.buttonFunc3.Visible = false;
+            this.buttonFunc3.Click += new System.EventHandler(this.buttonFunc_Click);
             this.buttonFunc3.Location = new System.Drawing.Point(340, 188);
             this.buttonFunc3.Name = "buttonFunc3";
             this.buttonFunc3.Size = new System.Drawing.Size(124, 36);
@@ -213,6 +223,8 @@ namespace LoginMain
             this.buttonFunc4.ForeColor = System.Drawing.Color.White;
             this.buttonFunc4.Text = "功能D";
             this.buttonFunc4.UseVisualStyleBackColor = false;
+            this.buttonFunc4.Visible = false;
+            this.buttonFunc4.Click += new System.EventHandler(this.buttonFunc_Click);
             this.buttonFunc4.Location = new System.Drawing.Point(340, 232);
             this.buttonFunc4.Name = "buttonFunc4";
             this.buttonFunc4.Size = new System.Drawing.Size(124, 36);
@@ -227,6 +239,8 @@ namespace LoginMain
             this.buttonFunc5.ForeColor = System.Drawing.Color.White;
             this.buttonFunc5.Text = "功能E";
             this.buttonFunc5.UseVisualStyleBackColor = false;
+            this.buttonFunc5.Visible = false;
+            this.buttonFunc5.Click += new System.EventHandler(this.buttonFunc_Click);
             this.buttonFunc5.Location = new System.Drawing.Point(340, 276);
             this.buttonFunc5.Name = "buttonFunc5";
             this.buttonFunc5.Size = new System.Drawing.Size(124, 36);
@@ -329,7 +343,6 @@ namespace LoginMain
             this.Controls.Add(this.labelStatuNet);
             this.Controls.Add(this.labelVersion);
             this.Controls.Add(this.labelGame);
-            this.DoubleBuffered = true;
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.MaximizeBox = false;
             this.Name = "MainForm";

@@ -1,7 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
+using LitJson;
 using LoginMain.Controls;
 using SkinEditor;
 
@@ -13,12 +18,17 @@ namespace LoginMain
     public partial class MainForm : Form
     {
         private MyButton[] m_GameButtons;
+        private MyButton[] m_FuncButtons;
+        private readonly string[] m_FuncUrls = new string[5];
         private Image m_LoginDisabledImage;
+        private int m_GameIndex = StartParams.StartGameIndex;
+        private readonly ServerAddressHandler m_ServerAddressHandler = new ServerAddressHandler();
 
         public MainForm()
         {
             InitializeComponent();
             m_GameButtons = new[] { buttonGame1, buttonGame2, buttonGame3, buttonGame4 };
+            m_FuncButtons = new[] { buttonFunc1, buttonFunc2, buttonFunc3, buttonFunc4, buttonFunc5 };
         }
 
         private void MainForm_Load(object sender, EventArgs e)
@@ -26,6 +36,233 @@ namespace LoginMain
             LoadSkin();
             labelGame.Text = Program.GameName;
             labelVersion.Text = UpdateManager.instance.GetVersion();
+            Request(Program.MainUrl, null, text =>
+            {
+                foreach (string line in (text ?? "").Split('\n'))
+                {
+                    m_ServerAddressHandler.AddUrlData(line.Trim());
+                }
+                ShowGames();
+                RequestInit();
+            });
+        }
+
+        private void RequestInit()
+        {
+            var body = new RequestInit
+            {
+                appName = GameSdk.appName,
+                packageId = GameSdk.packageId,
+                packageName = GameSdk.packageName,
+                appSecret = GameSdk.appSecret
+            };
+            int.TryParse(GameSdk.appId, out body.appId);
+            int.TryParse(GameSdk.promoteId, out body.promoteId);
+            Request(GlobalConfig.InitUrl, body, text =>
+            {
+                ResponseInit response = text == null ? null : JsonMapper.ToObject<ResponseInit>(text);
+                if (response != null && response.code == 0 && response.data != null && response.data.landerConfig != null)
+                {
+                    ApplyLanderConfig(response.data.landerConfig);
+                }
+                ShowGames();
+            });
+        }
+
+        /// <summary>
+        /// The shortcut, the function buttons' pages and the games' addresses, each list by rank.
+        /// </summary>
+        private void ApplyLanderConfig(LanderConfig config)
+        {
+            if (config.shortcut != null)
+            {
+                GlobalConfig.ShortCutName = config.shortcut.shortcutName;
+                GlobalConfig.ShortCutUrl = config.shortcut.shortcutUrl;
+            }
+            List<ButtonUrl> buttonUrls = config.buttonUrls ?? new List<ButtonUrl>();
+            buttonUrls.Sort((a, b) => a.rank.CompareTo(b.rank));
+            for (int i = 0; i < m_FuncButtons.Length; i++)
+            {
+                m_FuncUrls[i] = i < buttonUrls.Count ? buttonUrls[i].url : null;
+                m_FuncButtons[i].Visible = !string.IsNullOrEmpty(m_FuncUrls[i]);
+            }
+            List<Versions> versions = config.versions ?? new List<Versions>();
+            versions.Sort((a, b) => a.rank.CompareTo(b.rank));
+            for (int i = 0; i < versions.Count; i++)
+            {
+                m_ServerAddressHandler.UpdateGameUrlData(i, versions[i]);
+            }
+        }
+
+        /// <summary>
+        /// One button a game, the selected one kept in the list's range; every game's servers fetched.
+        /// </summary>
+        private void ShowGames()
+        {
+            List<ServerAddressUrlData> games = m_ServerAddressHandler.GetGameUrlDatas();
+            for (int i = 0; i < m_GameButtons.Length; i++)
+            {
+                m_GameButtons[i].Visible = i < games.Count;
+                m_GameButtons[i].Text = i < games.Count ? games[i].game : "";
+            }
+            for (int i = 0; i < games.Count; i++)
+            {
+                int gameIndex = i;
+                Request(games[i].url, null, text =>
+                {
+                    if (text == null)
+                    {
+                        return;
+                    }
+                    m_ServerAddressHandler.ClearData(gameIndex);
+                    foreach (string line in text.Split('\n'))
+                    {
+                        m_ServerAddressHandler.AddData(gameIndex, line.Trim());
+                    }
+                    if (gameIndex == m_GameIndex)
+                    {
+                        ShowServers();
+                    }
+                });
+            }
+            SelectGame(Math.Max(0, Math.Min(m_GameIndex, games.Count - 1)));
+        }
+
+        private void SelectGame(int index)
+        {
+            m_GameIndex = index;
+            for (int i = 0; i < m_GameButtons.Length; i++)
+            {
+                m_GameButtons[i].Selected = i == index;
+            }
+            ShowServers();
+        }
+
+        /// <summary>
+        /// The selected game's areas, each with its lines; a line node carries its ServerAddressLineData.
+        /// </summary>
+        private void ShowServers()
+        {
+            treeViewServer.Nodes.Clear();
+            ServerAddressGameData game = m_ServerAddressHandler.GetGameData(m_GameIndex);
+            if (game == null)
+            {
+                return;
+            }
+            foreach (ServerAddressAreaData area in game.areas)
+            {
+                TreeNode areaNode = treeViewServer.Nodes.Add(area.area);
+                foreach (ServerAddressLineData line in area.lines)
+                {
+                    areaNode.Nodes.Add(line.areaLine).Tag = line;
+                }
+            }
+            treeViewServer.ExpandAll();
+        }
+
+        private void buttonGame_Click(object sender, EventArgs e)
+        {
+            SelectGame(Array.IndexOf(m_GameButtons, sender));
+        }
+
+        private void buttonFunc_Click(object sender, EventArgs e)
+        {
+            OpenPage(m_FuncUrls[Array.IndexOf(m_FuncButtons, sender)]);
+        }
+
+        private static void OpenPage(string url)
+        {
+            try
+            {
+                Process.Start(url);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                MainLog.SaveLog(e.ToString());
+            }
+        }
+
+        /// <summary>
+        /// GETs url, or POSTs body as JSON when there is one. onAnswer gets the answer's text on the
+        /// window's thread, or null when the request failed.
+        /// </summary>
+        private void Request(string url, object body, Action<string> onAnswer)
+        {
+            try
+            {
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(url);
+                if (body == null)
+                {
+                    request.BeginGetResponse(result => OnResponse(result, onAnswer), request);
+                    return;
+                }
+                request.Method = "POST";
+                request.ContentType = "application/json";
+                byte[] bytes = Encoding.UTF8.GetBytes(JsonMapper.ToJson(body));
+                request.BeginGetRequestStream(result =>
+                {
+                    try
+                    {
+                        using (Stream stream = request.EndGetRequestStream(result))
+                        {
+                            stream.Write(bytes, 0, bytes.Length);
+                        }
+                        request.BeginGetResponse(response => OnResponse(response, onAnswer), request);
+                    }
+                    catch (Exception e)
+                    {
+                        OnAnswer(null, e, onAnswer);
+                    }
+                }, request);
+            }
+            catch (Exception e)
+            {
+                OnAnswer(null, e, onAnswer);
+            }
+        }
+
+        private void OnResponse(IAsyncResult asyncResult, Action<string> onAnswer)
+        {
+            try
+            {
+                HttpWebRequest request = (HttpWebRequest)asyncResult.AsyncState;
+                using (WebResponse response = request.EndGetResponse(asyncResult))
+                using (var reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+                {
+                    string text = reader.ReadToEnd();
+                    Console.WriteLine("请求结果 " + request.RequestUri + ": " + text);
+                    OnAnswer(text, null, onAnswer);
+                }
+            }
+            catch (Exception e)
+            {
+                OnAnswer(null, e, onAnswer);
+            }
+        }
+
+        private void OnAnswer(string text, Exception error, Action<string> onAnswer)
+        {
+            if (error != null)
+            {
+                Console.WriteLine("请求失败！" + error);
+                MainLog.SaveLog(error + Environment.NewLine);
+            }
+            if (IsHandleCreated)
+            {
+                BeginInvoke(new MethodInvoker(() =>
+                {
+                    try
+                    {
+                        onAnswer(text);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.WriteLine(e);
+                        MainLog.SaveLog(e + Environment.NewLine);
+                    }
+                }));
+            }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Drawing;
 using System.IO;
 using System.Net;
@@ -72,29 +73,53 @@ namespace LoginMain.Tests
             return port;
         }
 
-        /// <summary>Runs body on an STA thread of its own, as the launcher's window runs.</summary>
+        private static readonly BlockingCollection<Action> s_UiWork = new BlockingCollection<Action>();
+
+        /// <summary>
+        /// Runs body on the one STA thread that all the tests' windows share (Mono's Windows Forms
+        /// serves one UI thread in a process), as the launcher's window runs.
+        /// </summary>
         public static void OnUiThread(Action body)
         {
-            Exception error = null;
-            var thread = new Thread(() =>
+            lock (s_UiWork)
             {
-                try
+                if (s_UiThread == null)
                 {
-                    body();
+                    s_UiThread = new Thread(() =>
+                    {
+                        foreach (Action work in s_UiWork.GetConsumingEnumerable())
+                        {
+                            work();
+                        }
+                    }) { IsBackground = true };
+                    s_UiThread.SetApartmentState(ApartmentState.STA);
+                    s_UiThread.Start();
                 }
-                catch (Exception e)
+            }
+            Exception error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                s_UiWork.Add(() =>
                 {
-                    error = e;
-                }
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
+                    try
+                    {
+                        body();
+                    }
+                    catch (Exception e)
+                    {
+                        error = e;
+                    }
+                    done.Set();
+                });
+                done.Wait();
+            }
             if (error != null)
             {
                 ExceptionDispatchInfo.Capture(error).Throw();
             }
         }
+
+        private static Thread s_UiThread;
 
         /// <summary>Pumps the window's events until condition holds.</summary>
         public static void WaitFor(Func<bool> condition, int milliseconds = 15000)
