@@ -11,6 +11,7 @@ namespace LoginMain
         public const string UrlWindowFlagFileName = "global_url_config.2dqn";
 
         public const string DefaultShortCutName = "示例游戏";
+        public const string GameExeFileName = "Game.exe";
         public const string ShortCutConfigUrl = "http://launcher.example/shortcut.txt";
 
         public static string LoginMainConfigFileName = "login_config.2dqn";

@@ -4,7 +4,9 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Net;
+using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using LitJson;
 using LoginMain.Controls;
@@ -36,6 +38,7 @@ namespace LoginMain
             LoadSkin();
             labelGame.Text = Program.GameName;
             labelVersion.Text = UpdateManager.instance.GetVersion();
+            HookManagers();
             Request(Program.MainUrl, null, text =>
             {
                 foreach (string line in (text ?? "").Split('\n'))
@@ -66,6 +69,7 @@ namespace LoginMain
                     ApplyLanderConfig(response.data.landerConfig);
                 }
                 ShowGames();
+                CheckClient();
             });
         }
 
@@ -163,6 +167,116 @@ namespace LoginMain
         private void buttonGame_Click(object sender, EventArgs e)
         {
             SelectGame(Array.IndexOf(m_GameButtons, sender));
+            CheckClient();
+        }
+
+        private static string LauncherFolder
+        {
+            get { return Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location); }
+        }
+
+        /// <summary>
+        /// The managers call back from their own threads; each callback reaches the window through
+        /// BeginInvoke. Set once, as the download manager calls its finish and fail without a check.
+        /// </summary>
+        private void HookManagers()
+        {
+            DownloadGameManager downloader = DownloadGameManager.instance;
+            downloader.OnDownloadProgress = (count, allCount, size, allSize) => Post(() => ShowProgress(size, allSize, "正在下载客户端"));
+            downloader.OnDownloadSpeed = speed => Post(() => labelStatuNet.Text = FormatSpeed(speed));
+            downloader.OnDownloadUnZip = () => Post(() => labelStatu.Text = "正在解压客户端...");
+            downloader.OnDownloadFinish = () => Post(StartUpdate);
+            downloader.OnDownloadFail = msg => Post(() =>
+            {
+                labelStatu.Text = "客户端下载失败: " + msg;
+                ServerAddressUrlData game = m_ServerAddressHandler.GetGameUrlData(m_GameIndex);
+                if (game != null && !string.IsNullOrEmpty(game.manulDownloadUrl))
+                {
+                    OpenPage(game.manulDownloadUrl);
+                }
+            });
+            UpdateManager updater = UpdateManager.instance;
+            updater.OnNewVersionFound = () => Post(OnNewVersionFound);
+            updater.OnUpdateProgress = (count, allCount, size, allSize) => Post(() => ShowProgress(size, allSize, string.Format("正在更新 {0}/{1}", count, allCount)));
+            updater.OnUpdateSpeed = speed => Post(() => labelStatuNet.Text = FormatSpeed(speed));
+            updater.OnUpdateFinish = state => Post(() => OnUpdateFinish(state));
+            updater.OnVersionDownloadFail = () => Post(() => labelStatu.Text = "获取版本信息失败，更新失败");
+            updater.OnUpdateFail = msg => Post(() => labelStatu.Text = "更新失败: " + msg);
+        }
+
+        /// <summary>
+        /// A missing client is downloaded first; a present one is checked for updates.
+        /// </summary>
+        private void CheckClient()
+        {
+            ServerAddressUrlData game = m_ServerAddressHandler.GetGameUrlData(m_GameIndex);
+            if (game == null || DownloadGameManager.instance.Updating || UpdateManager.instance.Updating)
+            {
+                return;
+            }
+            buttonLogin.Enabled = false;
+            if (File.Exists(Path.Combine(LauncherFolder, GlobalConfig.GameExeFileName)))
+            {
+                StartUpdate();
+                return;
+            }
+            labelStatu.Text = "正在下载客户端";
+            DownloadGameManager.instance.SetDownloadFolder(LauncherFolder);
+            DownloadGameManager.instance.SetDownloadUrl(game.downloadUrl);
+            DownloadGameManager.instance.CheckStartDownload();
+        }
+
+        private void StartUpdate()
+        {
+            labelStatu.Text = "正在检查更新";
+            UpdateManager.instance.SetUpdateUrl(m_ServerAddressHandler.GetGameUrlData(m_GameIndex).updateUrl);
+            new Thread(UpdateManager.instance.StartCheck) { IsBackground = true }.Start();
+        }
+
+        private void OnNewVersionFound()
+        {
+            if (UpdateManager.instance.UpdateType == 1 && MessageBox.Show(this, "发现新版本，是否更新？", "提示", MessageBoxButtons.YesNo) != DialogResult.Yes)
+            {
+                UpdateManager.instance.PassUpdate();
+                return;
+            }
+            labelStatu.Text = "正在更新";
+            UpdateManager.instance.StartDownload();
+        }
+
+        private void OnUpdateFinish(FinishState state)
+        {
+            labelStatu.Text = state == FinishState.AlreadyUpdated ? "已是最新版本" : state == FinishState.PassUpdate ? "已跳过更新" : "更新完成";
+            labelVersion.Text = UpdateManager.instance.GetVersion();
+            buttonLogin.Enabled = true;
+            if (UpdateManager.instance.needRestart)
+            {
+                MessageBox.Show(this, "更新完成，请重新启动登录器", "提示");
+                buttonClose_Click(this, EventArgs.Empty);
+            }
+        }
+
+        private void ShowProgress(long size, long allSize, string status)
+        {
+            int percent = allSize > 0 ? (int)Math.Min(100, size * 100 / allSize) : 0;
+            progressBar.Value = percent;
+            labelStatu.Text = status + " " + percent + "%";
+        }
+
+        /// <summary>
+        /// As the managers print it: M/s from 1024 bytes a second, KB/s below.
+        /// </summary>
+        private static string FormatSpeed(long bytesPerSecond)
+        {
+            return bytesPerSecond >= 1024 ? Math.Round(bytesPerSecond / 1024f / 1024f, 2) + " M/s" : bytesPerSecond / 1024 + " KB/s";
+        }
+
+        private void Post(MethodInvoker action)
+        {
+            if (IsHandleCreated)
+            {
+                BeginInvoke(action);
+            }
         }
 
         private void buttonFunc_Click(object sender, EventArgs e)
@@ -248,21 +362,18 @@ namespace LoginMain
                 Console.WriteLine("请求失败！" + error);
                 MainLog.SaveLog(error + Environment.NewLine);
             }
-            if (IsHandleCreated)
+            Post(() =>
             {
-                BeginInvoke(new MethodInvoker(() =>
+                try
                 {
-                    try
-                    {
-                        onAnswer(text);
-                    }
-                    catch (Exception e)
-                    {
-                        Console.WriteLine(e);
-                        MainLog.SaveLog(e + Environment.NewLine);
-                    }
-                }));
-            }
+                    onAnswer(text);
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine(e);
+                    MainLog.SaveLog(e + Environment.NewLine);
+                }
+            });
         }
 
         /// <summary>

@@ -176,6 +176,7 @@ namespace LoginMain
         private void CompareVersion()
         {
             string versionFilePath = Path.Combine(m_RootPath, m_VersionFileName);
+            m_LocalVersionConfig = null;
             if (File.Exists(versionFilePath))
             {
                 string json = File.ReadAllText(versionFilePath);
