@@ -39,6 +39,8 @@ namespace LoginMain
             labelGame.Text = Program.GameName;
             labelVersion.Text = UpdateManager.instance.GetVersion();
             HookManagers();
+            GameSdk.SetPlatform();
+            SignIn(null);
             Request(Program.MainUrl, null, text =>
             {
                 foreach (string line in (text ?? "").Split('\n'))
@@ -276,6 +278,58 @@ namespace LoginMain
             if (IsHandleCreated)
             {
                 BeginInvoke(action);
+            }
+        }
+
+        /// <summary>
+        /// Signs in through the channel SDK; then next runs on the window's thread.
+        /// </summary>
+        private void SignIn(MethodInvoker next)
+        {
+            GameSdk.GameInitAndLogin(Handle, () => Post(() =>
+            {
+                if (next != null)
+                {
+                    next();
+                }
+            }));
+        }
+
+        private void buttonLogin_Click(object sender, EventArgs e)
+        {
+            var line = treeViewServer.SelectedNode == null ? null : treeViewServer.SelectedNode.Tag as ServerAddressLineData;
+            if (line == null)
+            {
+                MessageBox.Show(this, "请选择服务器", "提示");
+                return;
+            }
+            if (!GameSdk.IsLogin())
+            {
+                SignIn(() => StartGame(line));
+                return;
+            }
+            StartGame(line);
+        }
+
+        /// <summary>
+        /// Starts the game client in the launcher folder with "ip port serverId token".
+        /// </summary>
+        private void StartGame(ServerAddressLineData line)
+        {
+            try
+            {
+                string arguments = string.Join(" ", line.ip, line.port, line.serverId, GameSdk.GetLoginData().token);
+                Console.WriteLine("启动游戏: " + arguments);
+                Process.Start(new ProcessStartInfo(Path.Combine(LauncherFolder, GlobalConfig.GameExeFileName), arguments)
+                {
+                    WorkingDirectory = LauncherFolder
+                });
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e);
+                MainLog.SaveLog(e + Environment.NewLine);
+                MessageBox.Show(this, "启动游戏失败: " + e.Message, "提示");
             }
         }
 

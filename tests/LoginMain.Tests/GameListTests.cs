@@ -18,6 +18,8 @@ namespace LoginMain.Tests
                 "乙," + url + "b.txt," + url + "update/version.json," + url + "client.zip," + url + "manual.html\n");
             File.WriteAllText(Path.Combine(folder, "a.txt"), "127.0.0.1,7001,101,一区,一区一线\n127.0.0.1,7002,102,一区,一区二线\n");
             File.WriteAllText(Path.Combine(folder, "b.txt"), "10.0.0.2,7101,301,新区,新区一线\nbad line\n10.0.0.2,7103,401,老区,老区一线\n");
+            Directory.CreateDirectory(Path.Combine(folder, "update"));
+            File.WriteAllText(Path.Combine(folder, "update", "version.json"), "{\"version\":\"1.0.0\",\"versionFiles\":[]}");
             File.WriteAllText(Path.Combine(folder, "init.json"), @"{""landerConfig"": {
                 ""shortcut"": {""shortcutName"": ""官网"", ""shortcutUrl"": ""http://home.example/""},
                 ""buttonUrls"": [{""rank"": 2, ""url"": ""http://news.example/""}, {""rank"": 1, ""url"": ""http://home.example/""}],
