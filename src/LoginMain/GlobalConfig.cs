@@ -22,6 +22,10 @@ namespace LoginMain
         public static string ShortCutUrl = "http://www.portal.example";
 
         public static string InitUrl = Setting("InitUrl", "https://init.sdk.example/game/init");
+        public static string ShopListUrl = Setting("ShopListUrl", "https://orders.example/game/2dqn/shopList");
+        public static string OrderUrl = Setting("OrderUrl", "https://orders.example/game/2dqn/userPay");
+        public static string PayUrl = Setting("PayUrl", "https://pay.sdk.example/order/createOrder");
+        public static string RoleLogUrl = Setting("RoleLogUrl", "https://log.sdk.example/Role/roleConductLog");
 
         /// <summary>
         /// An appSettings key of the same name in LoginMain.exe.config overrides the default.

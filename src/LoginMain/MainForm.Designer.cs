@@ -40,6 +40,7 @@ namespace LoginMain
             this.buttonFunc4 = new LoginMain.Controls.MyButton();
             this.buttonFunc5 = new LoginMain.Controls.MyButton();
             this.buttonLogin = new LoginMain.Controls.MyButton();
+            this.buttonRecharge = new LoginMain.Controls.MyButton();
             this.treeViewServer = new System.Windows.Forms.TreeView();
             this.progressBar = new LoginFormLibrary.MyProgressBar();
             this.labelStatu = new System.Windows.Forms.Label();
@@ -85,6 +86,7 @@ namespace LoginMain
             this.buttonGame1.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame1.ForeColor = System.Drawing.Color.White;
             this.buttonGame1.BackgroundImage = global::LoginMain.Properties.Resources.版本按钮框;
+            this.buttonGame1.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame1.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame1.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame1.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
@@ -107,6 +109,7 @@ namespace LoginMain
             this.buttonGame2.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame2.ForeColor = System.Drawing.Color.White;
             this.buttonGame2.BackgroundImage = global::LoginMain.Properties.Resources.版本按钮框;
+            this.buttonGame2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame2.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame2.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame2.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
@@ -129,6 +132,7 @@ namespace LoginMain
             this.buttonGame3.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame3.ForeColor = System.Drawing.Color.White;
             this.buttonGame3.BackgroundImage = global::LoginMain.Properties.Resources.版本按钮框;
+            this.buttonGame3.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame3.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame3.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame3.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
@@ -151,6 +155,7 @@ namespace LoginMain
             this.buttonGame4.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
             this.buttonGame4.ForeColor = System.Drawing.Color.White;
             this.buttonGame4.BackgroundImage = global::LoginMain.Properties.Resources.版本按钮框;
+            this.buttonGame4.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
             this.buttonGame4.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame4.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame4.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
@@ -262,6 +267,23 @@ namespace LoginMain
             this.buttonLogin.Size = new System.Drawing.Size(140, 60);
             this.buttonLogin.TabIndex = 11;
             // 
+            // buttonRecharge
+            // 
+            this.buttonRecharge.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(91)))), ((int)(((byte)(58)))), ((int)(((byte)(18)))));
+            this.buttonRecharge.BackgroundImage = global::LoginMain.Properties.Resources.充值按钮框;
+            this.buttonRecharge.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.buttonRecharge.BackImage = global::LoginMain.Properties.Resources.充值按钮框;
+            this.buttonRecharge.FlatAppearance.BorderSize = 0;
+            this.buttonRecharge.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.buttonRecharge.Font = new System.Drawing.Font("微软雅黑", 12F, System.Drawing.FontStyle.Bold);
+            this.buttonRecharge.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(200)))), ((int)(((byte)(80)))));
+            this.buttonRecharge.Location = new System.Drawing.Point(700, 300);
+            this.buttonRecharge.Name = "buttonRecharge";
+            this.buttonRecharge.Size = new System.Drawing.Size(140, 40);
+            this.buttonRecharge.Text = "充值";
+            this.buttonRecharge.UseVisualStyleBackColor = false;
+            this.buttonRecharge.Click += new System.EventHandler(this.buttonRecharge_Click);
+            // 
             // treeViewServer
             // 
             this.treeViewServer.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(16)))), ((int)(((byte)(44)))), ((int)(((byte)(50)))));
@@ -338,6 +360,7 @@ namespace LoginMain
             this.Controls.Add(this.buttonFunc4);
             this.Controls.Add(this.buttonFunc5);
             this.Controls.Add(this.buttonLogin);
+            this.Controls.Add(this.buttonRecharge);
             this.Controls.Add(this.treeViewServer);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.labelStatu);
@@ -368,6 +391,7 @@ namespace LoginMain
         public LoginMain.Controls.MyButton buttonFunc4;
         public LoginMain.Controls.MyButton buttonFunc5;
         public LoginMain.Controls.MyButton buttonLogin;
+        public LoginMain.Controls.MyButton buttonRecharge;
         public System.Windows.Forms.TreeView treeViewServer;
         public LoginFormLibrary.MyProgressBar progressBar;
         public System.Windows.Forms.Label labelStatu;

@@ -282,17 +282,63 @@ namespace LoginMain
         }
 
         /// <summary>
-        /// Signs in through the channel SDK; then next runs on the window's thread.
+        /// Signs in through the channel SDK; then the shop list is fetched and next runs on the
+        /// window's thread.
         /// </summary>
         private void SignIn(MethodInvoker next)
         {
             GameSdk.GameInitAndLogin(Handle, () => Post(() =>
             {
+                RequestShopInfo();
                 if (next != null)
                 {
                     next();
                 }
             }));
+        }
+
+        private void RequestShopInfo()
+        {
+            LoginData login = GameSdk.GetLoginData();
+            var body = new RequestShopInfo
+            {
+                pid = login.pid,
+                userChildId = login.user_child_id,
+                token = login.token,
+                username = login.username,
+                nickname = login.nickname,
+                packageId = login.packageId,
+                accountName = login.username
+            };
+            int.TryParse(login.appId, out body.appId);
+            Request(GlobalConfig.ShopListUrl, body, text =>
+            {
+                ResponseShopInfo response = text == null ? null : JsonMapper.ToObject<ResponseShopInfo>(text);
+                if (response != null && response.code == 200)
+                {
+                    ShopData.instance.SetShopList(response.data);
+                }
+            });
+        }
+
+        private void buttonRecharge_Click(object sender, EventArgs e)
+        {
+            if (!GameSdk.IsLogin())
+            {
+                SignIn(OpenShop);
+                return;
+            }
+            OpenShop();
+        }
+
+        private void OpenShop()
+        {
+            using (var shopForm = new ShopForm())
+            {
+                shopForm.SetGameIndex(m_GameIndex);
+                shopForm.InitServerAddressHandler(m_ServerAddressHandler);
+                shopForm.ShowDialog(this);
+            }
         }
 
         private void buttonLogin_Click(object sender, EventArgs e)

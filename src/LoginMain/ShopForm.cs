@@ -315,7 +315,7 @@ namespace LoginMain
         {
             try
             {
-                HttpWebRequest httpWebRequest = HttpWebRequest.Create("https://orders.example/game/2dqn/userPay") as HttpWebRequest;
+                HttpWebRequest httpWebRequest = HttpWebRequest.Create(GlobalConfig.OrderUrl) as HttpWebRequest;
 
                 httpWebRequest.Method = "Post";
                 httpWebRequest.ContentType = "application/json";
@@ -424,7 +424,7 @@ namespace LoginMain
             try
             {
                 LoginData loginData = GameSdk.GetLoginData();
-                HttpWebRequest httpWebRequest = HttpWebRequest.Create("https://pay.sdk.example/order/createOrder") as HttpWebRequest;
+                HttpWebRequest httpWebRequest = HttpWebRequest.Create(GlobalConfig.PayUrl) as HttpWebRequest;
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Timeout = 5000;
                 httpWebRequest.ContentType = "application/json";
@@ -569,7 +569,7 @@ namespace LoginMain
             {
                 m_IsRoleConductLog = true;
 
-                HttpWebRequest httpWebRequest = HttpWebRequest.Create("https://log.sdk.example/Role/roleConductLog") as HttpWebRequest;
+                HttpWebRequest httpWebRequest = HttpWebRequest.Create(GlobalConfig.RoleLogUrl) as HttpWebRequest;
                 LoginData loginData = GameSdk.GetLoginData();
                 httpWebRequest.Method = "POST";
                 httpWebRequest.Timeout = 5000;

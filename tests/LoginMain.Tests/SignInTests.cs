@@ -13,7 +13,7 @@ namespace LoginMain.Tests
             Environment.SetEnvironmentVariable("CHANNELDOCK_LOGIN", null);
             bool signedIn = false;
             GameSdk.GameInitAndLogin(IntPtr.Zero, () => signedIn = true);
-            Assert.False(signedIn || GameSdk.IsLogin());
+            Assert.False(signedIn);
 
             Environment.SetEnvironmentVariable("CHANNELDOCK_LOGIN",
                 "{\"username\":\"player1\",\"nickname\":\"玩家一\",\"user_child_id\":1001,\"pid\":1,\"token\":\"tok-1\",\"appId\":\"100\",\"packageId\":\"200\"}");

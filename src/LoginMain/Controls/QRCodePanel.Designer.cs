@@ -39,7 +39,7 @@ namespace LoginMain.Controls
             this.qrcode.Name = "qrcode";
             this.qrcode.Size = new System.Drawing.Size(300, 300);
             this.qrcode.TabIndex = 2;
-            this.qrcode.Text = null;
+            this.qrcode.Text = "";
             // 
             // buttonClose
             // 
