@@ -59,5 +59,26 @@ namespace LoginMain.Tests
                 }
             });
         }
+    
+        [Fact]
+        public void CloseRemovesThePidFileAndClosesTheWindow()
+        {
+            GlobalConfig.LoginMainConfigFileName = "none.2dqn";
+            SkinConfigManager.instance.Reset();
+            Program.GameName = "关闭测试";
+            Program.MainUrl = "http://127.0.0.1:1/main.txt";
+            StartParams.StartGameIndex = 3;
+            string pidFile = Path.Combine(Path.GetTempPath(), "process_" + Md5Util.GetMD5HashWithString("关闭测试http://127.0.0.1:1/main.txt3"));
+            File.WriteAllText(pidFile, "1");
+
+            TestFiles.OnUiThread(() =>
+            {
+                var form = new MainForm();
+                form.Show();
+                form.buttonClose.PerformClick();
+                Assert.True(form.IsDisposed);
+            });
+            Assert.False(File.Exists(pidFile));
+        }
     }
 }
