@@ -17,7 +17,6 @@ public class LauncherServer : IDisposable
     private readonly string m_DataFolder;
     private readonly int m_Port;
     private readonly Dictionary<string, string> m_OrderExtras = new Dictionary<string, string>();
-    private readonly Dictionary<string, string> m_PayOrders = new Dictionary<string, string>();
     private int m_Count;
 
     /// <summary>Each request as "METHOD /path body", in the order they came.</summary>
@@ -200,7 +199,6 @@ public class LauncherServer : IDisposable
                 return answer.ToJson();
             }
             string payOrder = "PAY" + (++m_Count);
-            m_PayOrders[payOrder] = "unpaid";
             string payLink = "http://127.0.0.1:" + m_Port + "/pay/" + payOrder;
             JsonData data = new JsonData();
             data["pay_order_number"] = payOrder;
