@@ -96,6 +96,8 @@ namespace LoginMain.Tests
             using (var first = new Launcher(folder, folder, starter, "0&demo"))
             {
                 first.WaitForLine("create");
+                // Main writes the pid file, then the shortcut, whose helper says so last.
+                first.WaitForLine("快捷方式已创建在桌面上");
                 Assert.Equal(first.Id.ToString(), File.ReadAllText(pidFile));
                 Assert.Contains("target=" + starter, File.ReadAllText(Path.Combine(folder, "Desktop", "启动器.lnk")));
 
