@@ -404,54 +404,62 @@ namespace LoginMain
                                         Directory.CreateDirectory(fileDir);
                                     }
                                     // 创建新文件，创建文件写入流  
-                                    Stream fileStream = new FileStream(filePath, FileMode.Create);
-
-                                    // 已下载大小
-                                    var totalDownloadedByte = (long)0;
-                                    byte[] by = new byte[1024];
-                                    //从Internet请求的网页流数据读入到buffer字节流中，osize为读入数量  
-                                    int osize = streamResult.Read(by, 0, by.Length);
-
-                                    while (osize > 0 && totalBytes > totalDownloadedByte)
+                                    using (Stream fileStream = new FileStream(filePath, FileMode.Create))
                                     {
-                                        totalDownloadedByte = totalDownloadedByte + osize;
-                                        //将buffer中的数据写到文件流中  
-                                        fileStream.Write(by, 0, osize);
-                                        m_CurDownTotal = m_CurDownTotal + osize;
-                                        //从Internet请求的网页流数据再读入到buffer字节流中，osize为读入数量  
-                                        osize = streamResult.Read(by, 0, by.Length);
-                                        if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100) {
-                                            UpdatePercent();
-                                            Application.DoEvents();
-                                            m_UpdateLastMilliseconds = m_TotalMilliseconds;
-                                        }
-                                        //让下载进度停留一下，太快了玩家看不到
-                                        if (this.m_Percent >= 99.99)
-                                        {
-                                            Thread.Sleep(600);
-                                        }
+                                        // 已下载大小
+                                        var totalDownloadedByte = (long)0;
+                                        byte[] by = new byte[1024];
+                                        //从Internet请求的网页流数据读入到buffer字节流中，osize为读入数量  
+                                        int osize = streamResult.Read(by, 0, by.Length);
 
-                                        if (m_TotalMilliseconds - m_LastMilliseconds >= 1000)
+                                        // 没有长度(-1)的回复读到流结束
+                                        while (osize > 0 && (totalBytes < 0 || totalBytes > totalDownloadedByte))
                                         {
-                                            Int64 bytesPerSecond = m_CurDownTotal - m_OldDownTotal;
-                                            string downSpeed;
-                                            if (bytesPerSecond >= 1024)
-                                                downSpeed = (Math.Round(((float)bytesPerSecond / 1024) / 1024, 2)).ToString() + " M/s";
-                                            else
-                                                downSpeed = (bytesPerSecond / 1024).ToString() + " KB/s";
-                                            Console.WriteLine("下载速度==== ：" + downSpeed);
-                                            if (OnUpdateSpeed != null) {
-                                                OnUpdateSpeed.Invoke(bytesPerSecond);
+                                            totalDownloadedByte = totalDownloadedByte + osize;
+                                            //将buffer中的数据写到文件流中  
+                                            fileStream.Write(by, 0, osize);
+                                            m_CurDownTotal = m_CurDownTotal + osize;
+                                            //从Internet请求的网页流数据再读入到buffer字节流中，osize为读入数量  
+                                            osize = streamResult.Read(by, 0, by.Length);
+                                            if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100) {
+                                                UpdatePercent();
+                                                Application.DoEvents();
+                                                m_UpdateLastMilliseconds = m_TotalMilliseconds;
                                             }
-                                            m_OldDownTotal = m_CurDownTotal;
-                                            m_LastMilliseconds = m_TotalMilliseconds;
-                                        }
+                                            //让下载进度停留一下，太快了玩家看不到
+                                            if (this.m_Percent >= 99.99)
+                                            {
+                                                Thread.Sleep(600);
+                                            }
 
-                                        m_TotalMilliseconds = (long)sw.Elapsed.TotalMilliseconds;
-                                        Application.DoEvents();
+                                            if (m_TotalMilliseconds - m_LastMilliseconds >= 1000)
+                                            {
+                                                Int64 bytesPerSecond = m_CurDownTotal - m_OldDownTotal;
+                                                string downSpeed;
+                                                if (bytesPerSecond >= 1024)
+                                                    downSpeed = (Math.Round(((float)bytesPerSecond / 1024) / 1024, 2)).ToString() + " M/s";
+                                                else
+                                                    downSpeed = (bytesPerSecond / 1024).ToString() + " KB/s";
+                                                Console.WriteLine("下载速度==== ：" + downSpeed);
+                                                if (OnUpdateSpeed != null) {
+                                                    OnUpdateSpeed.Invoke(bytesPerSecond);
+                                                }
+                                                m_OldDownTotal = m_CurDownTotal;
+                                                m_LastMilliseconds = m_TotalMilliseconds;
+                                            }
+
+                                            m_TotalMilliseconds = (long)sw.Elapsed.TotalMilliseconds;
+                                            Application.DoEvents();
+                                        }
+                                        fileStream.Close();
                                     }
-                                    fileStream.Close();
                                     streamResult.Close();
+                                    // 下载的文件须与版本文件里的md5一致，不一致则删除，换下一个地址
+                                    if (!Md5Util.GetMD5Hash(filePath).Equals(versionFile.fileSign))
+                                    {
+                                        File.Delete(filePath);
+                                        throw new IOException("文件校验失败: " + versionFile.fileName);
+                                    }
                                     downloadFinish = true;
 
                                     // 如果是zip文件 则解压zip
