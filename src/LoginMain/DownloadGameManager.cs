@@ -107,52 +107,55 @@ namespace LoginMain
                         {
                             Directory.CreateDirectory(dir);
                         }
-                        Stream stream = new FileStream(saveFileName, FileMode.Create);
-                        long downLength = 0;
-                        byte[] bArr = new byte[1024];
-                        int size = responseStream.Read(bArr, 0, bArr.Length);
-                        while (size > 0 && totalBytes > downLength)
+                        using (Stream stream = new FileStream(saveFileName, FileMode.Create))
                         {
-                            downLength += size;
-                            //写入文件
-                            stream.Write(bArr, 0, size);
-                            m_CurDownTotal += size;
-                            size = responseStream.Read(bArr, 0, bArr.Length);
-
-                            //0.1秒刷新一次
-                            if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100)
+                            long downLength = 0;
+                            byte[] bArr = new byte[1024];
+                            int size = responseStream.Read(bArr, 0, bArr.Length);
+                            // 没有长度(-1)的回复读到流结束
+                            while (size > 0 && (totalBytes < 0 || totalBytes > downLength))
                             {
-                                UpdatePercent();
+                                downLength += size;
+                                //写入文件
+                                stream.Write(bArr, 0, size);
+                                m_CurDownTotal += size;
+                                size = responseStream.Read(bArr, 0, bArr.Length);
+
+                                //0.1秒刷新一次
+                                if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100)
+                                {
+                                    UpdatePercent();
+                                    Application.DoEvents();
+                                    m_UpdateLastMilliseconds = m_TotalMilliseconds;
+                                }
+                                if (m_Percent >= 99.99)
+                                {
+                                    Thread.Sleep(600);
+                                }
+                                //计算下载速度
+                                if (m_TotalMilliseconds - m_LastMilliseconds >= 1000)
+                                {
+                                    long downMin = (m_CurDownTotal - m_OldDownTotal);
+                                    string sizeName = "";
+                                    if (downMin >= 1024)
+                                    {
+                                        sizeName = Convert.ToSingle(Math.Round(downMin / 1024f / 1024f, 2)) + " M/s";
+                                    }
+                                    else
+                                    {
+                                        sizeName = (downMin / 1024) + " KB/s";
+                                    }
+                                    Console.WriteLine("下载速度==== ：" + sizeName);
+                                    OnDownloadSpeed?.Invoke(downMin);
+                                    m_OldDownTotal = m_CurDownTotal;
+                                    m_LastMilliseconds = m_TotalMilliseconds;
+                                }
+
+                                m_TotalMilliseconds = (long)runTime.Elapsed.TotalMilliseconds;
                                 Application.DoEvents();
-                                m_UpdateLastMilliseconds = m_TotalMilliseconds;
                             }
-                            if (m_Percent >= 99.99)
-                            {
-                                Thread.Sleep(600);
-                            }
-                            //计算下载速度
-                            if (m_TotalMilliseconds - m_LastMilliseconds >= 1000)
-                            {
-                                long downMin = (m_CurDownTotal - m_OldDownTotal);
-                                string sizeName = "";
-                                if (downMin >= 1024)
-                                {
-                                    sizeName = Convert.ToSingle(Math.Round(downMin / 1024f / 1024f, 2)) + " M/s";
-                                }
-                                else
-                                {
-                                    sizeName = (downMin / 1024) + " KB/s";
-                                }
-                                Console.WriteLine("下载速度==== ：" + sizeName);
-                                OnDownloadSpeed?.Invoke(downMin);
-                                m_OldDownTotal = m_CurDownTotal;
-                                m_LastMilliseconds = m_TotalMilliseconds;
-                            }
-
-                            m_TotalMilliseconds = (long)runTime.Elapsed.TotalMilliseconds;
-                            Application.DoEvents();
+                            stream.Close();
                         }
-                        stream.Close();
                         responseStream.Close();
 
                         OnDownloadUnZip?.Invoke();
