@@ -179,7 +179,8 @@ namespace LoginMain
 
             byte[] bytes = (byte[])rm.GetObject(resourceName);
 
-            return Assembly.Load(bytes);
+            // Not embedded either: null lets normal probing continue.
+            return bytes == null ? null : Assembly.Load(bytes);
         }
 
         private static void CurrentDomainUnhandledException(object sender, UnhandledExceptionEventArgs e)

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -78,6 +79,23 @@ namespace LoginMain.Tests
                     Assert.True(launcher.Exited(30000));
                     Assert.DoesNotContain("create", launcher.Output);
                 }
+            }
+        }
+
+        [Fact]
+        public void AnAssemblyThatIsNotEmbeddedIsLeftToNormalProbing()
+        {
+            // Main's handler, hooked as Main hooks it.
+            var resolve = (ResolveEventHandler)Delegate.CreateDelegate(typeof(ResolveEventHandler),
+                typeof(Program).GetMethod("CurrentDomain_AssemblyResolve", BindingFlags.NonPublic | BindingFlags.Static));
+            AppDomain.CurrentDomain.AssemblyResolve += resolve;
+            try
+            {
+                Assert.Throws<FileNotFoundException>(() => Assembly.Load("Not.Embedded, Version=1.0.0.0"));
+            }
+            finally
+            {
+                AppDomain.CurrentDomain.AssemblyResolve -= resolve;
             }
         }
 
