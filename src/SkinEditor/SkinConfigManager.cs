@@ -74,8 +74,8 @@ namespace SkinEditor
         }
 
         /// <summary>
-        /// Bitmaps handed out by GetBitmap are owned here and are disposed only when the manager is
-        /// finalised.
+        /// Bitmaps handed out by GetBitmap are owned here and are disposed when Reset or ReloadImages
+        /// drops them, or when the manager is finalised.
         /// </summary>
         ~SkinConfigManager()
         {
@@ -99,6 +99,10 @@ namespace SkinEditor
         /// </summary>
         public void Reset()
         {
+            foreach (var v in m_BitmapDict.Values)
+            {
+                v.Dispose();
+            }
             m_BitmapDict.Clear();
             m_BitmapBytesDict.Clear();
             componentDataInit = false;
@@ -124,7 +128,7 @@ namespace SkinEditor
         {
             try
             {
-                using (FileStream stream = File.Open(fileName, FileMode.Open))
+                using (FileStream stream = File.OpenRead(fileName))
                 {
                     return LoadFormStream(stream, true);
                 }
@@ -145,7 +149,7 @@ namespace SkinEditor
         {
             try
             {
-                using (FileStream stream = File.Open(fileName, FileMode.Open))
+                using (FileStream stream = File.OpenRead(fileName))
                 {
                     using (BinaryReader br = new BinaryReader(stream))
                     {
@@ -180,7 +184,7 @@ namespace SkinEditor
         {
             try
             {
-                using (FileStream stream = File.Open(fileName, FileMode.Open))
+                using (FileStream stream = File.OpenRead(fileName))
                 {
                     using (BinaryReader br = new BinaryReader(stream))
                     {
@@ -394,6 +398,10 @@ namespace SkinEditor
 
         public void ReloadImages(string imageFolder)
         {
+            foreach (var v in m_BitmapDict.Values)
+            {
+                v.Dispose();
+            }
             m_BitmapDict.Clear();
             m_BitmapBytesDict.Clear();
             LoadImages(imageFolder);

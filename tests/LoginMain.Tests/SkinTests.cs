@@ -38,6 +38,13 @@ namespace LoginMain.Tests
                     Assert.Equal(Color.FromArgb(4, 5, 6), form.labelStatuNet.ForeColor);
                 }
             });
+
+            // Another program holding the file open for reading leaves it readable here too.
+            using (File.OpenRead(file))
+            {
+                var reader = new SkinConfigManager();
+                Assert.True(reader.IsValidFile(file) && reader.CheckPassword(file, "test") && reader.LoadFromFile(file));
+            }
         }
 
         [Fact]
