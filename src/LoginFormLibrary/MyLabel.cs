@@ -9,10 +9,11 @@ namespace LoginFormLibrary
     public class MyLabel : System.Windows.Forms.UserControl
     {
         private System.ComponentModel.IContainer components = null;
+        private string m_Text;
 
         /// <summary>
         /// Text is stored here rather than in the base control; these attributes keep it shown,
-        /// editable and serialized by the designer.
+        /// editable and serialized by the designer. A new text raises TextChanged and repaints.
         /// </summary>
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Always)]
         [System.ComponentModel.Browsable(true)]
@@ -20,8 +21,13 @@ namespace LoginFormLibrary
         [System.ComponentModel.Bindable(true)]
         public override string Text
         {
-            get;
-            set;
+            get { return m_Text; }
+            set
+            {
+                m_Text = value;
+                OnTextChanged(System.EventArgs.Empty);
+                Invalidate();
+            }
         }
 
         public MyLabel()
@@ -36,8 +42,8 @@ namespace LoginFormLibrary
         protected override void OnPaint(PaintEventArgs e)
         {
             using (Brush brush = new SolidBrush(this.ForeColor))
+            using (StringFormat format = new StringFormat())
             {
-                StringFormat format = new StringFormat();
                 format.Alignment = StringAlignment.Center;
                 format.LineAlignment = StringAlignment.Center;
 

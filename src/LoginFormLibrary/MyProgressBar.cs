@@ -34,7 +34,6 @@ namespace LoginFormLibrary
                 rect.Width = (int)(rect.Width * process);
                 rect.Height = this.Height;
                 g.FillRectangle(brush, rect);
-                g.Dispose();
             }
         }
 

@@ -72,5 +72,24 @@ namespace LoginMain.Tests
                 Assert.Contains(requests, r => r.Contains("/roleConductLog ") && r.Contains("\"role_id\":\"role9\""));
             }
         }
+
+        [Fact]
+        public void TheQrCodeLabelRepaintsAndTellsOfANewText()
+        {
+            TestFiles.OnUiThread(() =>
+            {
+                using (var form = new Form())
+                {
+                    var panel = new QRCodePanel();
+                    form.Controls.Add(panel);
+                    form.Show();
+                    bool invalidated = false, changed = false;
+                    panel.qrcode.Invalidated += (sender, e) => invalidated = true;
+                    panel.qrcode.TextChanged += (sender, e) => changed = true;
+                    panel.qrcode.Text = "扫码支付";
+                    Assert.True(invalidated && changed);
+                }
+            });
+        }
     }
 }
