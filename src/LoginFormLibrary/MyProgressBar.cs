@@ -29,9 +29,9 @@ namespace LoginFormLibrary
             {
                 Graphics g = e.Graphics;
                 // Value is a percentage: 50 on a 260-wide bar fills 130 pixels from the left.
-                float process = Value / 100f;
+                float progress = Value / 100f;
                 Rectangle rect = this.ClientRectangle;
-                rect.Width = (int)(rect.Width * process);
+                rect.Width = (int)(rect.Width * progress);
                 rect.Height = this.Height;
                 g.FillRectangle(brush, rect);
             }

@@ -25,7 +25,7 @@ namespace LoginMain
         [DllImport("ChannelDockDLL.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         private static extern void gameInit(IntPtr packageId, IntPtr packageName, IntPtr appName, IntPtr appId, IntPtr appSecret, IntPtr promoteId, SdkCallback initSuccess, SdkCallback initFail);
         [DllImport("ChannelDockDLL.dll", CharSet = CharSet.Ansi, SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-        private static extern void gameLogin(IntPtr parent, SdkLoginCallback loginSuccessCallback, SdkLoginCallback logoutCallbackt);
+        private static extern void gameLogin(IntPtr parent, SdkLoginCallback loginSuccessCallback, SdkLoginCallback loginFailCallback);
         //sdk回调函数参数必须包含Cdecl
         [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
         public delegate void SdkCallback(IntPtr message);
@@ -194,12 +194,12 @@ namespace LoginMain
                     return;
                 }
 
-                SdkPayCallback fun = OnGamePayCallback;
+                SdkPayCallback payCallback = OnGamePayCallback;
                 if (s_PayFailCallbackGCHandle.IsAllocated)
                 {
                     s_PayFailCallbackGCHandle.Free();
                 }
-                s_PayFailCallbackGCHandle = GCHandle.Alloc(fun);
+                s_PayFailCallbackGCHandle = GCHandle.Alloc(payCallback);
 
                 if (body == null) body = "1";
 
@@ -207,7 +207,7 @@ namespace LoginMain
                 gamePay(windowHandle, 0, Marshal.StringToHGlobalAnsi(productId), StringToIntPtr(serverId),
                     StringToIntPtr(serverName), StringToIntPtr(roleId), StringToIntPtr(roleName), StringToIntPtr(propsName), StringToIntPtr(body),
                     StringToIntPtr(cpOrderNumber),
-                    StringToIntPtr(price), StringToIntPtr(extra), fun);
+                    StringToIntPtr(price), StringToIntPtr(extra), payCallback);
             }
             catch (Exception e)
             {
@@ -250,14 +250,14 @@ namespace LoginMain
         }
         private static void OnGamePayCallback(IntPtr messageHandle)
         {
-            string message = PrtToString(messageHandle);
+            string message = PtrToString(messageHandle);
             Console.WriteLine("OnGamePayCallback: " + message);
         }
 
         private static void OnGameInitSuccess(IntPtr messageHandle)
         {
             s_Init = true;
-            string message = PrtToString(messageHandle);
+            string message = PtrToString(messageHandle);
             Console.WriteLine("OnGameInitSuccess: " + message);
 
             if (s_SuccessCallbackGCHandle.IsAllocated)
@@ -278,7 +278,7 @@ namespace LoginMain
         private static void OnGameInitFail(IntPtr messageHandle)
         {
             s_InitOnce = true;
-            string message = PrtToString(messageHandle);
+            string message = PtrToString(messageHandle);
             Console.WriteLine("OnGameInitFail: " + message);
 
             if (s_SuccessCallbackGCHandle.IsAllocated)
@@ -298,7 +298,7 @@ namespace LoginMain
         {
             s_InitOnce = true;
 
-            string message = PrtToString(messageHandle);
+            string message = PtrToString(messageHandle);
             Console.WriteLine("OnGameLoginSuccessCallback");
             s_LoginStr = message;
             s_LoginData = JsonMapper.ToObject<LoginData>(message);
@@ -313,26 +313,25 @@ namespace LoginMain
         {
             s_InitOnce = true;
             s_LoginSuccessCallback = null;
-            string message = PrtToString(messageHandle);
+            string message = PtrToString(messageHandle);
             Console.WriteLine("OnGameLoginFailCallback: " + message);
         }
 
         /// <summary>
         /// 将UTF8字符串指针经unicode转为ansi后读出为string
         /// </summary>
-        /// <param name="gbkPtr"></param>
+        /// <param name="utf8Ptr"></param>
         /// <returns></returns>
-        private static string PrtToString(IntPtr gbkPtr)
+        private static string PtrToString(IntPtr utf8Ptr)
         {
-            int gb2312 = 65001;
-            int unsignedNumber = 0;
-            int size = MultiByteToWideChar(gb2312, unsignedNumber, gbkPtr, -1, IntPtr.Zero, 0);
+            int utf8CodePage = 65001;
+            int flags = 0;
+            int size = MultiByteToWideChar(utf8CodePage, flags, utf8Ptr, -1, IntPtr.Zero, 0);
             IntPtr uniCodePtr = Marshal.AllocHGlobal(size * 2);
-            MultiByteToWideChar(gb2312, unsignedNumber, gbkPtr, -1, uniCodePtr, size);
+            MultiByteToWideChar(utf8CodePage, flags, utf8Ptr, -1, uniCodePtr, size);
 
             //unicode转ansi
             int iCodePage = 0;
-            int flags = 0;
             int cbMultiByte = WideCharToMultiByte(iCodePage, flags, uniCodePtr, size, IntPtr.Zero, 0, IntPtr.Zero, IntPtr.Zero);
 
             IntPtr ptr = Marshal.AllocHGlobal(cbMultiByte);

@@ -40,7 +40,7 @@ namespace LoginMain
         static extern bool CreateEventA(int lpEventAttributes, bool bManualReset ,bool bInitialState, string lpName);
         
         [System.Runtime.InteropServices.DllImport("kernel32.dll")]
-        static extern bool OpenEventA(int dwDesiredAccess, bool bInheritHandle ,String bInitialState);
+        static extern bool OpenEventA(int dwDesiredAccess, bool bInheritHandle ,String lpName);
 
         const string PackFlag = "Pack";
         const int EVENT_ALL_ACCESS = 0x1F0003;
@@ -82,14 +82,14 @@ namespace LoginMain
                     return;
                 }
                 StartParams.LoginStarterPath = starterPath;
-                string[] args1 = args[1].Split('&');
+                string[] indexAndName = args[1].Split('&');
     
-                if(args1.Length >= 2)
+                if(indexAndName.Length >= 2)
                 {
                     // A non-numeric index leaves StartGameIndex at 0.
-                    int.TryParse(args1[0], out StartParams.StartGameIndex);
+                    int.TryParse(indexAndName[0], out StartParams.StartGameIndex);
                     
-                    GlobalConfig.LoginMainConfigFileName = args1[1] + ".2dqn";
+                    GlobalConfig.LoginMainConfigFileName = indexAndName[1] + ".2dqn";
                 }    
             }
             
@@ -241,11 +241,11 @@ namespace LoginMain
             }
         }
 
-        private static void ShowOpenProcess(int proceesId)
+        private static void ShowOpenProcess(int processId)
         {
             try
             {
-                var process = Process.GetProcessById(proceesId);
+                var process = Process.GetProcessById(processId);
 
                 if (process == null)
                 {
@@ -255,8 +255,8 @@ namespace LoginMain
                 // Dialogs with these titles are skipped so the real game window is the one found.
                 WindowHelper.SetExcludeNames(new []{"SdkForm", "充值", "提示"});
                 var handle = WindowHelper.GetMainWindowHandle(process);
-                // 9 restores a minimised window before it is brought to the front.
-                WindowHelper.ShowWindow(handle, 9);
+                // SW_RESTORE restores a minimised window before it is brought to the front.
+                WindowHelper.ShowWindow(handle, EnumCmdShow.SW_RESTORE);
 
                 if (!WindowHelper.SetForegroundWindow(handle))
                 {

@@ -197,9 +197,9 @@ namespace LoginMain
                 return;
             }
 
-            var gameUrdData = GetGameUrlData(gameIndex);
+            var gameUrlData = GetGameUrlData(gameIndex);
 
-            if (gameUrdData == null)
+            if (gameUrlData == null)
             {
                 return;
             }
@@ -208,7 +208,7 @@ namespace LoginMain
             
             if (gameData == null)
             {
-                gameData = new ServerAddressGameData{ game = gameUrdData.game};
+                gameData = new ServerAddressGameData{ game = gameUrlData.game};
                 AddGameDataAt(gameIndex, gameData);
             }
 
