@@ -42,7 +42,7 @@ namespace LoginMain
         private string m_RootPath;
         private string m_DownloadUrl;
 
-        private Thread m_DownloadTheard;
+        private Thread m_DownloadThread;
 
         public bool Updating { get; private set; }
 
@@ -68,8 +68,8 @@ namespace LoginMain
 
             Updating = true;
 
-            m_DownloadTheard = new Thread(StartDownload);
-            m_DownloadTheard.Start();
+            m_DownloadThread = new Thread(StartDownload);
+            m_DownloadThread.Start();
         }
 
         private void StartDownload()
@@ -86,9 +86,7 @@ namespace LoginMain
                 m_UpdateLastMilliseconds = 0;
                 m_OldDownTotal = 0;
                 m_CurDownTotal = 0;
-                string zipPath = Path.Combine(m_RootPath, m_DownloadName);
                 HttpWebRequest req = (HttpWebRequest)WebRequest.Create(m_DownloadUrl);
-                FileInfo zipFileInfo = new FileInfo(zipPath);
 
                 UpdatePercent();
 
@@ -110,16 +108,16 @@ namespace LoginMain
                         using (Stream stream = new FileStream(saveFileName, FileMode.Create))
                         {
                             long downLength = 0;
-                            byte[] bArr = new byte[1024];
-                            int size = responseStream.Read(bArr, 0, bArr.Length);
+                            byte[] buffer = new byte[1024];
+                            int size = responseStream.Read(buffer, 0, buffer.Length);
                             // 没有长度(-1)的回复读到流结束
                             while (size > 0 && (totalBytes < 0 || totalBytes > downLength))
                             {
                                 downLength += size;
                                 //写入文件
-                                stream.Write(bArr, 0, size);
+                                stream.Write(buffer, 0, size);
                                 m_CurDownTotal += size;
-                                size = responseStream.Read(bArr, 0, bArr.Length);
+                                size = responseStream.Read(buffer, 0, buffer.Length);
 
                                 //0.1秒刷新一次
                                 if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100)
@@ -135,18 +133,18 @@ namespace LoginMain
                                 //计算下载速度
                                 if (m_TotalMilliseconds - m_LastMilliseconds >= 1000)
                                 {
-                                    long downMin = (m_CurDownTotal - m_OldDownTotal);
-                                    string sizeName = "";
-                                    if (downMin >= 1024)
+                                    long bytesPerSecond = (m_CurDownTotal - m_OldDownTotal);
+                                    string downSpeed = "";
+                                    if (bytesPerSecond >= 1024)
                                     {
-                                        sizeName = Convert.ToSingle(Math.Round(downMin / 1024f / 1024f, 2)) + " M/s";
+                                        downSpeed = Convert.ToSingle(Math.Round(bytesPerSecond / 1024f / 1024f, 2)) + " M/s";
                                     }
                                     else
                                     {
-                                        sizeName = (downMin / 1024) + " KB/s";
+                                        downSpeed = (bytesPerSecond / 1024) + " KB/s";
                                     }
-                                    Console.WriteLine("下载速度==== ：" + sizeName);
-                                    OnDownloadSpeed?.Invoke(downMin);
+                                    Console.WriteLine("下载速度==== ：" + downSpeed);
+                                    OnDownloadSpeed?.Invoke(bytesPerSecond);
                                     m_OldDownTotal = m_CurDownTotal;
                                     m_LastMilliseconds = m_TotalMilliseconds;
                                 }
@@ -170,7 +168,7 @@ namespace LoginMain
 
                 Updating = false;
                 Console.WriteLine(string.Format("用时： {0}ms", m_TotalMilliseconds));
-                m_DownloadTheard = null;
+                m_DownloadThread = null;
                 OnDownloadFinish.Invoke();
             }
             catch (Exception e)
@@ -181,7 +179,7 @@ namespace LoginMain
                 OnDownloadFail.Invoke("下载更新异常失败");
 
                 MainLog.SaveLog(e.ToString());
-                m_DownloadTheard = null;
+                m_DownloadThread = null;
             }
         }
 
@@ -193,7 +191,7 @@ namespace LoginMain
             }
             else
             {
-                m_Percent = ((float)m_CurDownTotal / (float)m_AllDownTotal) * 100;
+                m_Percent = ((float)m_CurDownTotal / m_AllDownTotal) * 100;
                 m_Percent = (float)Math.Round(m_Percent, 2);
             }
 
@@ -204,14 +202,14 @@ namespace LoginMain
         {
             try
             {
-                if (m_DownloadTheard != null)
+                if (m_DownloadThread != null)
                 {
-                    if (m_DownloadTheard.IsAlive)
+                    if (m_DownloadThread.IsAlive)
                     {
-                        m_DownloadTheard.Abort();
+                        m_DownloadThread.Abort();
                     }
 
-                    m_DownloadTheard = null;
+                    m_DownloadThread = null;
                 }
             }
             catch (Exception)

@@ -224,7 +224,7 @@ namespace LoginMain
                 return m_LocalVersionConfig.version;
             }
             else {
-                return "1.0.11";
+                return GlobalConfig.Version;
             }
         }
 
@@ -316,7 +316,7 @@ namespace LoginMain
         private void UpdatePercent()
         {
             // 此文件的下载结束
-            m_Percent = (float)m_CurDownTotal / (float)m_AllDownTotal * 100;
+            m_Percent = (float)m_CurDownTotal / m_AllDownTotal * 100;
             m_Percent = (float)Math.Round(m_Percent, 2);
             Console.WriteLine(string.Format("更新进度 ： {0}", m_Percent));
 
@@ -355,9 +355,9 @@ namespace LoginMain
 
                     // 要下载的文件目标路径
                     string filePath = GetRootFilePath(versionFile.fileName);
-                    System.IO.FileInfo dl = new System.IO.FileInfo(filePath);
-                    string v = Assembly.GetExecutingAssembly().Location;
-                    if (dl.FullName.Equals(v)) {
+                    System.IO.FileInfo fileInfo = new System.IO.FileInfo(filePath);
+                    string launcherPath = Assembly.GetExecutingAssembly().Location;
+                    if (fileInfo.FullName.Equals(launcherPath)) {
                         filePath = filePath + ".temp";
                         needRestart = true;
                     }
@@ -407,20 +407,20 @@ namespace LoginMain
                                     using (Stream fileStream = new FileStream(filePath, FileMode.Create))
                                     {
                                         // 已下载大小
-                                        var totalDownloadedByte = (long)0;
-                                        byte[] by = new byte[1024];
-                                        //从Internet请求的网页流数据读入到buffer字节流中，osize为读入数量  
-                                        int osize = streamResult.Read(by, 0, by.Length);
+                                        long totalDownloadedByte = 0;
+                                        byte[] buffer = new byte[1024];
+                                        //从Internet请求的网页流数据读入到buffer字节流中，readSize为读入数量  
+                                        int readSize = streamResult.Read(buffer, 0, buffer.Length);
 
                                         // 没有长度(-1)的回复读到流结束
-                                        while (osize > 0 && (totalBytes < 0 || totalBytes > totalDownloadedByte))
+                                        while (readSize > 0 && (totalBytes < 0 || totalBytes > totalDownloadedByte))
                                         {
-                                            totalDownloadedByte = totalDownloadedByte + osize;
+                                            totalDownloadedByte = totalDownloadedByte + readSize;
                                             //将buffer中的数据写到文件流中  
-                                            fileStream.Write(by, 0, osize);
-                                            m_CurDownTotal = m_CurDownTotal + osize;
-                                            //从Internet请求的网页流数据再读入到buffer字节流中，osize为读入数量  
-                                            osize = streamResult.Read(by, 0, by.Length);
+                                            fileStream.Write(buffer, 0, readSize);
+                                            m_CurDownTotal = m_CurDownTotal + readSize;
+                                            //从Internet请求的网页流数据再读入到buffer字节流中，readSize为读入数量  
+                                            readSize = streamResult.Read(buffer, 0, buffer.Length);
                                             if (m_TotalMilliseconds - m_UpdateLastMilliseconds > 100) {
                                                 UpdatePercent();
                                                 Application.DoEvents();
@@ -566,19 +566,19 @@ namespace LoginMain
 
                                         // 已下载大小
                                         long totalDownloadedByte = 0;
-                                        byte[] by = new byte[1024];
-                                        //从Internet请求的网页流数据读入到buffer字节流中，osize为读入数量  
-                                        int osize = streamResult.Read(by, 0, by.Length);
+                                        byte[] buffer = new byte[1024];
+                                        //从Internet请求的网页流数据读入到buffer字节流中，readSize为读入数量  
+                                        int readSize = streamResult.Read(buffer, 0, buffer.Length);
 
-                                        while (osize > 0 && totalBytes > totalDownloadedByte)
+                                        while (readSize > 0 && totalBytes > totalDownloadedByte)
                                         {
-                                            totalDownloadedByte = totalDownloadedByte + osize;
+                                            totalDownloadedByte = totalDownloadedByte + readSize;
                                             //将buffer中的数据写到文件流中  
-                                            fileStream.Write(by, 0, osize);
-                                            this.m_CurDownTotal = this.m_CurDownTotal + osize;
+                                            fileStream.Write(buffer, 0, readSize);
+                                            this.m_CurDownTotal = this.m_CurDownTotal + readSize;
 
-                                            //从Internet请求的网页流数据再读入到buffer字节流中，osize为读入数量  
-                                            osize = streamResult.Read(by, 0, by.Length);
+                                            //从Internet请求的网页流数据再读入到buffer字节流中，readSize为读入数量  
+                                            readSize = streamResult.Read(buffer, 0, buffer.Length);
 
                                             UpdatePercent();
 
