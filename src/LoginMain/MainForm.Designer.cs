@@ -90,7 +90,7 @@ namespace LoginMain
             this.buttonGame1.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame1.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame1.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
-            this.buttonGame1.NoramlForeColor = System.Drawing.Color.White;
+            this.buttonGame1.NormalForeColor = System.Drawing.Color.White;
             this.buttonGame1.MouseOverForeColor = System.Drawing.Color.White;
             this.buttonGame1.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame1.Text = "";
@@ -113,7 +113,7 @@ namespace LoginMain
             this.buttonGame2.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame2.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame2.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
-            this.buttonGame2.NoramlForeColor = System.Drawing.Color.White;
+            this.buttonGame2.NormalForeColor = System.Drawing.Color.White;
             this.buttonGame2.MouseOverForeColor = System.Drawing.Color.White;
             this.buttonGame2.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame2.Text = "";
@@ -136,7 +136,7 @@ namespace LoginMain
             this.buttonGame3.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame3.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame3.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
-            this.buttonGame3.NoramlForeColor = System.Drawing.Color.White;
+            this.buttonGame3.NormalForeColor = System.Drawing.Color.White;
             this.buttonGame3.MouseOverForeColor = System.Drawing.Color.White;
             this.buttonGame3.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame3.Text = "";
@@ -159,7 +159,7 @@ namespace LoginMain
             this.buttonGame4.BackImage = global::LoginMain.Properties.Resources.版本按钮框;
             this.buttonGame4.HoverImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonGame4.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
-            this.buttonGame4.NoramlForeColor = System.Drawing.Color.White;
+            this.buttonGame4.NormalForeColor = System.Drawing.Color.White;
             this.buttonGame4.MouseOverForeColor = System.Drawing.Color.White;
             this.buttonGame4.MouseDownForeColor = System.Drawing.Color.Gold;
             this.buttonGame4.Text = "";

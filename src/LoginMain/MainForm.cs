@@ -488,7 +488,7 @@ namespace LoginMain
             SkinConfigManager skin = SkinConfigManager.instance;
             using (FileStream stream = File.OpenRead(GlobalConfig.LoginMainConfigFileName))
             {
-                if (!skin.LoadFormStream(stream))
+                if (!skin.LoadFromStream(stream))
                 {
                     return;
                 }
@@ -512,19 +512,18 @@ namespace LoginMain
             SetButtonImages(buttonClose, "关闭");
             SetButtonImages(buttonMinSize, "最小化");
             SetButtonImages(buttonLogin, "启动");
-            MyButton[] funcButtons = { buttonFunc1, buttonFunc2, buttonFunc3, buttonFunc4, buttonFunc5 };
-            for (int i = 0; i < funcButtons.Length; i++)
+            for (int i = 0; i < m_FuncButtons.Length; i++)
             {
-                SetButtonImages(funcButtons[i], "功能" + (char)('A' + i));
+                SetButtonImages(m_FuncButtons[i], "功能" + (char)('A' + i));
             }
             SkinConfig config = skin.GetConfig();
             foreach (MyButton button in m_GameButtons)
             {
                 SetButtonImages(button, "版本");
-                button.NoramlForeColor = config.colorForeButtonGameName.ToColor();
+                button.NormalForeColor = config.colorForeButtonGameName.ToColor();
                 button.MouseOverForeColor = config.colorForeButtonGameName.ToColor();
                 button.MouseDownForeColor = config.colorForeSelectButtonGameName.ToColor();
-                button.ForeColor = button.NoramlForeColor;
+                button.ForeColor = button.NormalForeColor;
             }
             m_LoginDisabledImage = skin.GetBitmap("启动_4");
             buttonLogin.EnabledChanged += (s, args) =>

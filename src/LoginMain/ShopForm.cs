@@ -139,7 +139,7 @@ namespace LoginMain
                 button.ImageAlign = ContentAlignment.MiddleCenter;
                 button.Font = new Font("微软雅黑", 12, FontStyle.Bold, GraphicsUnit.Point, 134);
                 button.ForeColor = Color.FromArgb(172, 104, 15);
-                button.NoramlForeColor = Color.FromArgb(200, 200, 200);
+                button.NormalForeColor = Color.FromArgb(200, 200, 200);
                 button.MouseDownForeColor = Color.FromArgb(192, 124, 25);
                 button.MouseOverForeColor = Color.FromArgb(150, 84, 5);
                 button.BackgroundImage = global::LoginMain.Properties.Resources.版本按钮框;
@@ -238,7 +238,6 @@ namespace LoginMain
                 ComShopItem item = m_ShopItems[i];
                 if (i < m_ShopInfoList.Count)
                 {
-                    ShopInfo info = m_ShopInfoList[i];
                     item.buttonBuy.Text = "";
                     item.Visible = true;
                 }

@@ -121,7 +121,7 @@ namespace SkinEditor
             }
         }
         /// <summary>
-        /// LoadFormStream's BinaryReader closes the stream. cacheBytes is true so that SaveToFile
+        /// LoadFromStream's BinaryReader closes the stream. cacheBytes is true so that SaveToFile
         /// can write the loaded images back.
         /// </summary>
         public bool LoadFromFile(string fileName)
@@ -130,7 +130,7 @@ namespace SkinEditor
             {
                 using (FileStream stream = File.OpenRead(fileName))
                 {
-                    return LoadFormStream(stream, true);
+                    return LoadFromStream(stream, true);
                 }
             }
             catch (Exception ex)
@@ -210,7 +210,7 @@ namespace SkinEditor
         /// exception shows a message box and returns false. The password section is skipped here
         /// and is checked only by CheckPassword.
         /// </summary>
-        public bool LoadFormStream(Stream stream,bool cacheBytes=false)
+        public bool LoadFromStream(Stream stream,bool cacheBytes=false)
         {
             try
             {

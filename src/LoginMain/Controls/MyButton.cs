@@ -15,7 +15,7 @@ namespace LoginMain.Controls
         public Image BackImage { get; set; }
         public Image HoverImage { get; set; }
         public Image PressImage { get; set; }
-        public Color NoramlForeColor { get; set; }
+        public Color NormalForeColor { get; set; }
         public Color MouseOverForeColor { get; set; }
         public Color MouseDownForeColor { get; set; }
 
@@ -66,7 +66,7 @@ namespace LoginMain.Controls
             else if (status == MouseStatus.Leave)
             {
                 image = BackImage;
-                color = NoramlForeColor;
+                color = NormalForeColor;
             }
             else
             {

@@ -54,7 +54,7 @@ namespace LoginMain.Controls
             this.buttonClose.MouseDownForeColor = System.Drawing.Color.Empty;
             this.buttonClose.MouseOverForeColor = System.Drawing.Color.Empty;
             this.buttonClose.Name = "buttonClose";
-            this.buttonClose.NoramlForeColor = System.Drawing.Color.Empty;
+            this.buttonClose.NormalForeColor = System.Drawing.Color.Empty;
             this.buttonClose.PressImage = null;
             this.buttonClose.Selected = false;
             this.buttonClose.Size = new System.Drawing.Size(61, 61);

@@ -114,7 +114,7 @@ namespace LoginMain.Controls
             this.buttonRecharge.MouseDownForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(84)))), ((int)(((byte)(5)))));
             this.buttonRecharge.MouseOverForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(84)))), ((int)(((byte)(5)))));
             this.buttonRecharge.Name = "buttonRecharge";
-            this.buttonRecharge.NoramlForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(124)))), ((int)(((byte)(25)))));
+            this.buttonRecharge.NormalForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(124)))), ((int)(((byte)(25)))));
             this.buttonRecharge.PressImage = global::LoginMain.Properties.Resources.充值按钮框;
             this.buttonRecharge.Selected = false;
             this.buttonRecharge.Size = new System.Drawing.Size(115, 30);
@@ -134,7 +134,7 @@ namespace LoginMain.Controls
             this.buttonShopGame3.MouseDownForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame3.MouseOverForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame3.Name = "buttonShopGame3";
-            this.buttonShopGame3.NoramlForeColor = System.Drawing.Color.Empty;
+            this.buttonShopGame3.NormalForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame3.PressImage = null;
             this.buttonShopGame3.Selected = false;
             this.buttonShopGame3.Size = new System.Drawing.Size(124, 30);
@@ -154,7 +154,7 @@ namespace LoginMain.Controls
             this.buttonShopGame2.MouseDownForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame2.MouseOverForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame2.Name = "buttonShopGame2";
-            this.buttonShopGame2.NoramlForeColor = System.Drawing.Color.Empty;
+            this.buttonShopGame2.NormalForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame2.PressImage = null;
             this.buttonShopGame2.Selected = false;
             this.buttonShopGame2.Size = new System.Drawing.Size(124, 30);
@@ -174,7 +174,7 @@ namespace LoginMain.Controls
             this.buttonShopGame1.MouseDownForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame1.MouseOverForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame1.Name = "buttonShopGame1";
-            this.buttonShopGame1.NoramlForeColor = System.Drawing.Color.Empty;
+            this.buttonShopGame1.NormalForeColor = System.Drawing.Color.Empty;
             this.buttonShopGame1.PressImage = null;
             this.buttonShopGame1.Selected = false;
             this.buttonShopGame1.Size = new System.Drawing.Size(124, 30);
@@ -222,7 +222,7 @@ namespace LoginMain.Controls
             this.buttonShopGame0.MouseDownForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(192)))), ((int)(((byte)(124)))), ((int)(((byte)(25)))));
             this.buttonShopGame0.MouseOverForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(150)))), ((int)(((byte)(84)))), ((int)(((byte)(5)))));
             this.buttonShopGame0.Name = "buttonShopGame0";
-            this.buttonShopGame0.NoramlForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
+            this.buttonShopGame0.NormalForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(200)))), ((int)(((byte)(200)))), ((int)(((byte)(200)))));
             this.buttonShopGame0.PressImage = global::LoginMain.Properties.Resources.版本按钮框_选中;
             this.buttonShopGame0.Selected = false;
             this.buttonShopGame0.Size = new System.Drawing.Size(124, 30);
