@@ -26,7 +26,7 @@ namespace LoginMain.Tests
         }
 
         /// <summary>
-        /// A .2dqn as JOBS.md lays it out: the skin (when given), then the block with the game name and
+        /// A .2dqn as Program.GetMainUrl reads it: the skin (when given), then the block with the game name and
         /// main URL, then the trailer with the block's offset and "Pack".
         /// </summary>
         public static void WriteLauncherFile(string path, SkinConfigManager skin, string gameName, string mainUrl)
